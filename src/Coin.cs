@@ -1,0 +1,29 @@
+using UnityEngine;
+using System.Collections;
+
+public class Coin : MonoBehaviour {
+
+
+	GameManager cm;
+	// Use this for initialization
+	void Start () {
+		cm = GameObject.Find("Code").GetComponent<GameManager>();
+		StartCoroutine ("destr");
+	}
+	
+	/// <summary>
+	/// Only a Player-tagged collider collects the coin, for 50 points and a label refresh. An
+	/// uncollected coin vanishes after 20 seconds.
+	/// </summary>
+	void OnTriggerEnter(Collider playr){
+		if (playr.gameObject.CompareTag ("Player")){
+			cm.score+=50;
+			cm.scoreLabel.text = "Score: " + cm.score.ToString();
+			Destroy(gameObject);
+		}
+	}
+	IEnumerator  destr (){
+		yield return new WaitForSeconds (20);
+		Destroy(gameObject);
+	}
+}
