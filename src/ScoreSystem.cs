@@ -6,6 +6,7 @@ public class ScoreSystem : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		gm = GameObject.Find("Code").GetComponent<GameManager>();
+		kn = GetComponent<Kongregate>();
 	}
 	
 	// Update is called once per frame
@@ -13,5 +14,6 @@ public class ScoreSystem : MonoBehaviour {
 	
 	}
 	public void SubmitScore() {
+		kn.SubmitStat("HighScore", gm.score);
 	}
 }
