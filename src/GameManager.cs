@@ -414,10 +414,9 @@ public class GameManager : MonoBehaviour {
 								}
 							}
 							if(tr == true){
-								// This is the index one past the ball of another colour that
-								// closed the run. That ball and its colour seed the chain-reaction
-								// check.
-								lastNum = j+1;
+								// This is the index of the ball of another colour that closed
+								// the run. That ball and its colour seed the chain-reaction check.
+								lastNum = j;
 								chainReaction =true;
 								for (int k = i ; k < match+i; k++){
 									tryRem.Add(ballStats[k].gameObject);
