@@ -26,6 +26,10 @@ public static class Program {
 		var a = line.Split(' ', System.StringSplitOptions.RemoveEmptyEntries);
 		if (a.Length == 0) return;
 		var o = a.Length > 1 ? Engine.objects.Where(g => g.name == a[1]).OrderBy(g => !g.activeSelf).FirstOrDefault() : null;
+		if (o == null && a.Length > 1 && a[0] != "wait" && a[0] != "press") {
+			System.Console.WriteLine("no object " + a[1]);
+			return;
+		}
 		switch (a[0]) {
 		case "wait":
 			for (int i = (int)System.Math.Round(Number(a[1]) * 60); i > 0 && !Engine.quit; i--) Engine.Frame(1 / 60f);
