@@ -13,8 +13,7 @@ public class BallThrowMovement : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		// Every Balls-tagged collider within 1.5 units triggers AddBall, always paired with the
-		// first such ball found.
+		// The first Balls-tagged collider found within 1.5 units triggers AddBall, once.
 		if (Physics.CheckSphere(transform.position, 1.5f)){
 
 			GameObject sameColli=null;
@@ -25,6 +24,7 @@ public class BallThrowMovement : MonoBehaviour {
 						sameColli=cols[i].gameObject;
 					}
 					code.AddBall(color, sameColli, gameObject);
+					break;
 				}
 				
 			}

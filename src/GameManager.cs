@@ -382,9 +382,9 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// For each start index, this counts the run of equal colours from there. A run is removed only
-	/// when it has at least 3 balls, has colour BlColor, contains thrBall's id and ends at a ball
-	/// of another colour.
+	/// For each start index outside a run already taken, this counts the run of equal colours from
+	/// there. A run is removed only when it has at least 3 balls, has colour BlColor, contains
+	/// thrBall's id and ends at a ball of another colour.
 	/// </summary>
 	public void CheckColors(int BlColor, GameObject thrBall ){
 		
@@ -397,7 +397,7 @@ public class GameManager : MonoBehaviour {
 
 		foreach( BallMovement bl in ballStats ){
 
-			if(bl){			
+			if(bl && !tryRem.Contains(bl.gameObject)){			
 				int i = ballStats.IndexOf(bl);
 				int match = 0;
 				colorCheck= bl.color;	

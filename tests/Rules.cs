@@ -27,6 +27,7 @@ public class Rules : Game {
 	[Theory]
 	[InlineData("13332", 3, "12", 63)]
 	[InlineData("2233324", 4, "4", 126)]
+	[InlineData("133332", 4, "12", 92)]
 	[InlineData("2113", 1, "2113", 0)]
 	[InlineData("12221", 0, "12221", 0)]
 	[InlineData("2111", 1, "2111", 0)]
@@ -54,6 +55,16 @@ public class Rules : Game {
 		Assert.Same(hit, gm.ballStats[2]);
 		Assert.False(thrown);
 		for (int i = 0; i < 4; i++) Assert.Equal(0.35f, gm.ballStats[i].distance - gm.ballStats[i + 1].distance, 3);
+	}
+
+	[Fact]
+	public void AThrowTouchingTwoBallsJoinsOnce() {
+		Play();
+		int c = Current, o = c % 4 + 1, x = o % 4 + 1;
+		Chain($"{o}{x}{o}{x}");
+		Find("Player").transform.position = (gm.ballStats[1].transform.position + gm.ballStats[2].transform.position) * 0.5f;
+		Do("press Fire1", "wait 0.2");
+		Assert.Equal($"{o}{c}{x}{o}{x}", Colours);
 	}
 
 	[Fact]
