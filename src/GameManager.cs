@@ -88,6 +88,7 @@ public class GameManager : MonoBehaviour {
 		WWW ad3 = new WWW(path3);
 		WWW ad4 = new WWW(path4);
 		yield return ad3;
+		yield return ad4;
 		if (ad1.error==null)
 		{
 			ADS[1].material.mainTexture = ad1.texture;
@@ -354,7 +355,7 @@ public class GameManager : MonoBehaviour {
 				justAdded.tag="Balls";
 				BallMovement bm = justAdded.GetComponent<BallMovement>();
 				bm.distance = firDist-0.35f;
-				bm.id = 100+idCount;
+				bm.id = idCount++;
 				
 				foreach(BallMovement scr in ballStats){
 					if(scr.distance>=firDist){
@@ -370,7 +371,7 @@ public class GameManager : MonoBehaviour {
 				justAdded.tag="Balls";
 				BallMovement bm = justAdded.GetComponent<BallMovement>();
 				bm.distance = firDist;
-				bm.id = 100+idCount;
+				bm.id = idCount++;
 				
 				ballStats[firstIndex].CorrectPos();
 				
