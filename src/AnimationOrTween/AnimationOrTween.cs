@@ -15,9 +15,9 @@ namespace AnimationOrTween
 		OnHoverFalse,	// Play when the mouse stops hovering over the collider
 		OnPressTrue,	// Play when the mouse or touch device gets pressed
 		OnPressFalse,	// Play when the mouse or touch device gets released
-		OnActivate,		// Play when Uic_Check or Uic_PopupList changes state
-		OnActivateTrue,	// Play when Uic_Check or Uic_PopupList becomes active
-		OnActivateFalse,// Play when Uic_Check or Uic_PopupList becomes inactive
+		OnActivate,		// Play when UICheckbox or UIPopupList changes state
+		OnActivateTrue,	// Play when UICheckbox or UIPopupList becomes active
+		OnActivateFalse,// Play when UICheckbox or UIPopupList becomes inactive
 		OnDoubleClick,	// Play when the collider gets double-clicked on
 		OnSelect,		// Play when the collider gets selected
 		OnSelectTrue,	// Same as OnSelect
