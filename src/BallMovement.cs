@@ -12,13 +12,13 @@ public class BallMovement : MonoBehaviour {
 	private float zCos;
 	private bool isCorrecting=false;
 	public float distance = 0.0f;
-	GameManager speedc;
+	GameManager gm;
 	public int id;
 	public int color;
 	
 	// Use this for initialization
 	void Start () {
-		speedc = GameObject.Find("Code").GetComponent<GameManager>();
+		gm = GameObject.Find("Code").GetComponent<GameManager>();
 	}
 	
 	// Update is called once per frame
@@ -26,10 +26,10 @@ public class BallMovement : MonoBehaviour {
 		
 		// The ball drops below -25 once distance passes 25, and that ends the game.
 		if(transform.position.y<-25.0f){
-			speedc.SendMessage("EndGame");	
+			gm.SendMessage("EndGame");	
 		}
 								
-		speed = speedc.ballsSpeed;
+		speed = gm.ballsSpeed;
 		
 		// Distance grows by 0.1 per second at speed 1. Height falls by 2 per unit of distance from
 		// 25, and the angle turns 1 radian per unit, giving a radius-10 spiral. At distance 0 the

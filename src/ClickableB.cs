@@ -7,13 +7,13 @@ public class ClickableB : MonoBehaviour {
 
 	public MeshRenderer standart;
 	public MeshRenderer over;
-	GameManager cod;
+	GameManager gm;
 
 	private float lastClick;
 
 	// Use this for initialization
 	void Start () {
-		cod = GameObject.Find("Code").GetComponent<GameManager>();
+		gm = GameObject.Find("Code").GetComponent<GameManager>();
 	}
 	
 	void OnMouseOver() {
@@ -30,7 +30,7 @@ public class ClickableB : MonoBehaviour {
 		// Clicks within 0.1 seconds of the last accepted one are ignored.
 		if(Time.time>lastClick+0.1f){
 			lastClick=Time.time;
-			cod.Ad1Clicked();
+			gm.Ad1Clicked();
 		}
 	}
 }

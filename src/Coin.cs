@@ -4,10 +4,10 @@ using System.Collections;
 public class Coin : MonoBehaviour {
 
 
-	GameManager cm;
+	GameManager gm;
 	// Use this for initialization
 	void Start () {
-		cm = GameObject.Find("Code").GetComponent<GameManager>();
+		gm = GameObject.Find("Code").GetComponent<GameManager>();
 		StartCoroutine ("destr");
 	}
 	
@@ -17,8 +17,8 @@ public class Coin : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter(Collider playr){
 		if (playr.gameObject.CompareTag ("Player")){
-			cm.score+=50;
-			cm.scoreLabel.text = "Score: " + cm.score.ToString();
+			gm.score+=50;
+			gm.scoreLabel.text = "Score: " + gm.score.ToString();
 			Destroy(gameObject);
 		}
 	}

@@ -9,17 +9,17 @@ public class PlotsMovement : MonoBehaviour {
 	private float xCos;
 	private float zCos;
 	public float radius = 10.0f;
-	GameManager speedc;
+	GameManager gm;
 	// Use this for initialization
 	void Start () {
-		speedc = GameObject.Find("Code").GetComponent<GameManager>();
+		gm = GameObject.Find("Code").GetComponent<GameManager>();
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
 		
-		speed = speedc.ballsSpeed;
+		speed = gm.ballsSpeed;
 		
 		// The object orbits at 0.06 radians per second at speed 1 and keeps its own height. It
 		// uses the same angle offsets as BallMovement: at the start cos(1.57) is about 0 and
