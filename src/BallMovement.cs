@@ -4,8 +4,8 @@ using System.Collections;
 public class BallMovement : MonoBehaviour {
 
 	private float y = 24.9f;
-	private float h = 1.57f ; 
-	private float j = 3.14f ; 
+	private float xAngle = 1.57f ; 
+	private float zAngle = 3.14f ; 
 	private float speed = 1.0f;
 	private float direction = 1.0f;
 	private float xCos;
@@ -36,11 +36,11 @@ public class BallMovement : MonoBehaviour {
 		// ball sits near (0, 25, -10), beside the spawn point.
 		distance += 0.1f*direction*Time.deltaTime*speed;
 		y = 25.0f-distance*2.0f*direction;
-		h = 1.57f + distance*direction;
-		j = 3.14f + distance*direction;
+		xAngle = 1.57f + distance*direction;
+		zAngle = 3.14f + distance*direction;
 		
-		xCos = Mathf.Cos(h);
-		zCos = Mathf.Cos(j);
+		xCos = Mathf.Cos(xAngle);
+		zCos = Mathf.Cos(zAngle);
 		if (!isCorrecting){
 			transform.position = new Vector3(xCos*10,y,zCos*10);
 		}

@@ -3,8 +3,8 @@ using UnityEngine;
 public class PlotsMovement : MonoBehaviour {
 
 	private float moving;
-	private float h = 1.57f ; 
-	private float j = 3.14f ; 
+	private float xAngle = 1.57f ; 
+	private float zAngle = 3.14f ; 
 	private float speed = 1.0f;
 	private float xCos;
 	private float zCos;
@@ -26,11 +26,11 @@ public class PlotsMovement : MonoBehaviour {
 		// cos(3.14) about -1, placing it at (0, y, -radius).
 		moving +=0.06f*speed*Time.deltaTime;
 		
-		h = 1.57f + moving;
-		j = 3.14f + moving;
+		xAngle = 1.57f + moving;
+		zAngle = 3.14f + moving;
 		
-		xCos = Mathf.Cos(h);
-		zCos = Mathf.Cos(j);
+		xCos = Mathf.Cos(xAngle);
+		zCos = Mathf.Cos(zAngle);
 		transform.position = new Vector3(xCos*radius,transform.position.y,zCos*radius);
 	}
 }
