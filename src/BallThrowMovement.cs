@@ -16,14 +16,10 @@ public class BallThrowMovement : MonoBehaviour {
 		// The first Balls-tagged collider found within 1.5 units triggers AddBall, once.
 		if (Physics.CheckSphere(transform.position, 1.5f)){
 
-			GameObject sameColli=null;
 			Collider[] cols = Physics.OverlapSphere(transform.position, 1.5f);
 			for (int i=0; i<cols.Length; i++){
 				if (cols[i].gameObject.CompareTag ("Balls")){
-					if(sameColli==null){
-						sameColli=cols[i].gameObject;
-					}
-					code.AddBall(color, sameColli, gameObject);
+					code.AddBall(color, cols[i].gameObject, gameObject);
 					break;
 				}
 				

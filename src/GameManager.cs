@@ -75,18 +75,13 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	IEnumerator GetAds(){
 		string pathofGame = Path.GetDirectoryName(Application.dataPath);
-
-		string path1 = "file://"+ pathofGame+ "/fsdata/splash2.jpg";
-		string path2 = "file://"+ pathofGame+ "/fsdata/splash1.jpg";
-		string path3 = "file://"+ pathofGame+ "/fsdata/logo_na.png";
-		string path4 = "file://"+ pathofGame+ "/fsdata/logo_a.png";
 		
-		WWW ad1 = new WWW(path1);
+		WWW ad1 = new WWW("file://"+ pathofGame+ "/fsdata/splash2.jpg");
 		yield return ad1;
-		WWW ad2 = new WWW(path2);
+		WWW ad2 = new WWW("file://"+ pathofGame+ "/fsdata/splash1.jpg");
 		yield return ad2;
-		WWW ad3 = new WWW(path3);
-		WWW ad4 = new WWW(path4);
+		WWW ad3 = new WWW("file://"+ pathofGame+ "/fsdata/logo_na.png");
+		WWW ad4 = new WWW("file://"+ pathofGame+ "/fsdata/logo_a.png");
 		yield return ad3;
 		yield return ad4;
 		if (ad1.error==null)
@@ -121,10 +116,8 @@ public class GameManager : MonoBehaviour {
 		}
 		gameStarted =0;
 		
-		string path5 = "file://"+ pathofGame+ "/website.url";
-		linkClickable = path5;
-		string path6 = "file://"+ pathofGame+ "/play.url";
-		linkExit = path6;
+		linkClickable = "file://"+ pathofGame+ "/website.url";
+		linkExit = "file://"+ pathofGame+ "/play.url";
 	}
 
 	void StartGameButton(){
