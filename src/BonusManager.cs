@@ -4,7 +4,7 @@ public class BonusManager : MonoBehaviour {
 		
 	public Transform[] locations;
 	public GameObject[] bonusPrefabs;
-	float lastC;
+	float lastBonus;
 	private int random1;
 	private int random2;
 	// Use this for initialization
@@ -17,12 +17,12 @@ public class BonusManager : MonoBehaviour {
 		// Fires every 20 seconds of game time, the first at 20. Integer Random.Range excludes its
 		// upper bound, so locations needs 4 entries and bonusPrefabs 8. An empty prefab slot skips
 		// that spawn.
-		if(Time.time >lastC +20){
+		if(Time.time >lastBonus +20){
 			random1 = Random.Range(0 , 4);
 			random2 = Random.Range(0 , 8);
 			if (bonusPrefabs[random2])
 				Instantiate(bonusPrefabs[random2], locations[random1].position, Quaternion.identity);
-			lastC = Time.time;
+			lastBonus = Time.time;
 		}
 	}
 }

@@ -47,7 +47,7 @@ public class GameManager : MonoBehaviour {
 
 	public Renderer[] ADS;
 	float lastShowAd;
-	Color colorf;
+	Color fadeColor;
 	string linkClickable;
 	string linkExit;
 	bool Ad1isClicked=false;
@@ -63,7 +63,7 @@ public class GameManager : MonoBehaviour {
 		Screen.lockCursor = false;
 		ml.enabled = false;
 		ml2.enabled = false;
-		colorf = ADS[0].material.color;
+		fadeColor = ADS[0].material.color;
 		gameStarted = -1;
 		StartCoroutine("GetAds");
 	}
@@ -223,11 +223,11 @@ public class GameManager : MonoBehaviour {
 					ADS[2].enabled=true;
 					ADS[2].gameObject.collider.enabled=true;
 				}
-				if (colorf.a>0.0f){
+				if (fadeColor.a>0.0f){
 					// Alpha moves by 1 per second, so each fade takes up to one second. The holds
 					// in states 1 and 4 last 2 seconds.
-					colorf.a = Mathf.MoveTowards (colorf.a,0.0f,Time.deltaTime);
-					ADS[0].material.color =colorf;
+					fadeColor.a = Mathf.MoveTowards (fadeColor.a,0.0f,Time.deltaTime);
+					ADS[0].material.color =fadeColor;
 				}
 				else{
 					lastShowAd = Time.time;
@@ -240,9 +240,9 @@ public class GameManager : MonoBehaviour {
 				gameStarted=2;
 			
 			if (gameStarted==2){
-				if (colorf.a<1.0f){
-					colorf.a = Mathf.MoveTowards (colorf.a,1.0f,Time.deltaTime);
-					ADS[0].material.color =colorf;
+				if (fadeColor.a<1.0f){
+					fadeColor.a = Mathf.MoveTowards (fadeColor.a,1.0f,Time.deltaTime);
+					ADS[0].material.color =fadeColor;
 				}
 				else{
 					ADS[1].enabled=false;
@@ -254,9 +254,9 @@ public class GameManager : MonoBehaviour {
 			}
 			
 			if (gameStarted==3){
-				if (colorf.a>0.0f){
-					colorf.a = Mathf.MoveTowards (colorf.a,0.0f,Time.deltaTime);
-					ADS[0].material.color =colorf;
+				if (fadeColor.a>0.0f){
+					fadeColor.a = Mathf.MoveTowards (fadeColor.a,0.0f,Time.deltaTime);
+					ADS[0].material.color =fadeColor;
 				}
 				else{
 					lastShowAd = Time.time;
@@ -271,9 +271,9 @@ public class GameManager : MonoBehaviour {
 			}
 			
 			if (gameStarted==5){
-				if (colorf.a<1.0f){
-					colorf.a = Mathf.MoveTowards (colorf.a,1.0f,Time.deltaTime);
-					ADS[0].material.color =colorf;
+				if (fadeColor.a<1.0f){
+					fadeColor.a = Mathf.MoveTowards (fadeColor.a,1.0f,Time.deltaTime);
+					ADS[0].material.color =fadeColor;
 				}
 				else{
 					gameStarted=6;
@@ -283,9 +283,9 @@ public class GameManager : MonoBehaviour {
 			}
 			
 			if (gameStarted==6){
-				if (colorf.a>0.0f){
-					colorf.a = Mathf.MoveTowards (colorf.a,0.0f,Time.deltaTime);
-					ADS[0].material.color =colorf;
+				if (fadeColor.a>0.0f){
+					fadeColor.a = Mathf.MoveTowards (fadeColor.a,0.0f,Time.deltaTime);
+					ADS[0].material.color =fadeColor;
 					sounds[0].volume=0;
 				}
 				else{
@@ -387,7 +387,7 @@ public class GameManager : MonoBehaviour {
 		int colorCheck = 0;
 		List<GameObject> tryRem = new List<GameObject>();
 		
-		int thrid = thrBall.GetComponent<BallMovement>().id;
+		int thrownId = thrBall.GetComponent<BallMovement>().id;
 
 		foreach( BallMovement bl in ballStats ){
 
@@ -401,13 +401,13 @@ public class GameManager : MonoBehaviour {
 					}
 					else{
 						if( match>=3 && BlColor == colorCheck ){
-							bool tr =false;
+							bool holdsThrown =false;
 							for (int j2 = i ; j2 < match+i; j2++){
-								if(ballStats[j2].id == thrid){
-									tr = true;
+								if(ballStats[j2].id == thrownId){
+									holdsThrown = true;
 								}
 							}
-							if(tr == true){
+							if(holdsThrown == true){
 								// This is the index of the ball of another colour that closed
 								// the run. That ball and its colour seed the chain-reaction check.
 								lastNum = j;
